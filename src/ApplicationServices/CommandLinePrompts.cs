@@ -187,6 +187,14 @@ namespace DaldaLia.ApplicationServices
         #region  Class Methods
 
         /// <summary>
+        /// Writes the text to the host's command line as it is given.
+        /// </summary>
+        public static void Message(string Text)
+        {
+            Autodesk.AutoCAD.ApplicationServices.CommandLinePrompts.Message(Text);
+        }
+
+        /// <summary>
         /// Matches the user input with the keyword list and only sets fIsKeyWord.
         /// Doesn't set ResultCode - KeyWord.  This job is left to a specific call
         /// such as GetPoint
