@@ -293,7 +293,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal override Point3d PickPoint { get { return Position; } }
         internal override string Describe()
         {
-            return ((SymbolTableRecord)database.GetObject(BlockTableRecord)).Name + " " + Position + " Drehung " + Text.Of(Rotation);
+            SymbolTableRecord block = database.Find(BlockTableRecord.OldId) as SymbolTableRecord;
+            return (block == null ? BlockTableRecord.ToString() : block.Name) + " " + Position + " Drehung " + Text.Of(Rotation);
         }
     }
 }

@@ -84,6 +84,7 @@ namespace AutoCADHost
             CommandLine.In = input;
             CommandLine.Out = output;
             CommandLine.Echo = echo;
+            pluginFolder = Path.GetDirectoryName(Path.GetFullPath(pluginPath));
             AppDomain.CurrentDomain.AssemblyResolve += Resolve;
             Assembly plugin = Assembly.LoadFrom(pluginPath);
             List<IExtensionApplication> applications = plugin.GetTypes()
@@ -130,9 +131,14 @@ namespace AutoCADHost
             AppDomain.CurrentDomain.AssemblyResolve -= Resolve;
         }
 
+        static string pluginFolder;
+
+        /// <summary>The host's own API for the plug-in, and what lies beside the plug-in, as NETLOAD finds them.</summary>
         static Assembly Resolve(object sender, ResolveEventArgs args)
         {
-            return new AssemblyName(args.Name).Name == typeof(Host).Assembly.GetName().Name ? typeof(Host).Assembly : null;
+            string name = new AssemblyName(args.Name).Name;
+            string path = Path.Combine(pluginFolder, name + ".dll");
+            return name == typeof(Host).Assembly.GetName().Name ? typeof(Host).Assembly : File.Exists(path) ? Assembly.LoadFrom(path) : null;
         }
 
         /// <summary>One line for each object that became part of the drawing since the last listing.</summary>
