@@ -1,10 +1,12 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
+using Autodesk.AutoCAD.DatabaseServices;
 using Xunit;
 
 namespace DaldaLia.Tests
 {
-    /// <summary>The dialogs, closed from a timer as a user would close them.</summary>
+    /// <summary>The dialogs, answered from a timer as a user would answer them.</summary>
     public class DialogTests
     {
         static string RunAnswering(Action<Form> answer, string drawing, params string[] lines)
@@ -26,16 +28,61 @@ namespace DaldaLia.Tests
             }
         }
 
-        static void Press(Form form, string button)
+        static T Control<T>(Form form, string name) where T : Control
         {
-            ((Button)form.Controls.Find(button, true)[0]).PerformClick();
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>What the block list offered when it was answered.</summary>
+        string offered;
+
+        Action<Form> Choose(string block)
+        {
+            return form =>
+            {
+                offered = string.Join(" ", Control<ComboBox>(form, "cmbBlockName").Items.Cast<string>());
+                Control<ComboBox>(form, "cmbBlockName").Text = block;
+                Control<Button>(form, "btnOK").PerformClick();
+            };
         }
 
         [Fact]
-        public void MessenTeilenShowsTheDialogAndReportsOk()
+        public void BlocklisteInsertsTheChosenBlockWithItsAttributesTurned()
         {
-            string output = RunAnswering(form => Press(form, "btnOK"), null, "MessenTeilen");
+            string output = RunAnswering(Choose("Schild"), Cad.Blocks, "Blockliste");
+            Assert.Equal("Pfeil Schild", offered);
             Assert.Contains("Sie haben sich für OK entschieden!", output);
+            Assert.Contains("Der Blockname ist: Schild - " + Cad.Block("Schild").ObjectId, output);
+            Assert.Contains("Block gezeichnet!", output);
+            BlockReference reference = Cad.Model<BlockReference>().Single();
+            Assert.Equal("(0,0,0) 1", reference.Position + " " + reference.Rotation);
+            Assert.Equal(new[] { "NR 123 (0,0,0) 1", "TEXT 123 (1.2622064772,-0.8104534588,0) 1" },
+                reference.Select(id => (AttributeReference)id.Open(OpenMode.ForRead)).Select(a => a.Tag + " " + a.TextString + " " + a.Position + " " + a.Rotation));
+        }
+
+        [Fact]
+        public void BlocklisteAbbrechenInsertsNothing()
+        {
+            string output = RunAnswering(form => Control<Button>(form, "btnCancel").PerformClick(), Cad.Blocks, "Blockliste");
+            Assert.DoesNotContain("Block gezeichnet!", output);
+            Assert.Empty(Cad.Model<Entity>());
+        }
+
+        [Fact]
+        public void MessenExListePlacesTheChosenBlockAlongTheLine()
+        {
+            RunAnswering(Choose("Pfeil"), Cad.TwoLines + Cad.Blocks, "MessenEx", "7", "1,0", "10,0", "l", "Nein", "3", "");
+            Assert.Equal("(4,0,0) (7,0,0) (10,0,0)", string.Join(" ", Cad.Model<BlockReference>().Select(b => b.Position)));
+            Assert.All(Cad.Model<BlockReference>(), b => Assert.Equal(Cad.Block("Pfeil").ObjectId, b.BlockTableRecord));
+        }
+
+        [Fact]
+        public void MessenTeilenReportsOkAndEndsEitherWay()
+        {
+            string output = RunAnswering(form => Control<Button>(form, "btnOK").PerformClick(), null, "MessenTeilen");
+            Assert.Contains("Sie haben sich für OK entschieden!\nMessenTeilen - ENDE", output);
+            output = RunAnswering(form => Control<Button>(form, "btnCancel").PerformClick(), null, "MessenTeilen");
+            Assert.DoesNotContain("entschieden", output);
             Assert.Contains("MessenTeilen - ENDE", output);
         }
     }
