@@ -55,7 +55,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// <summary>The angle the matrix gives the X axis in the XY plane.</summary>
         internal static double Turn(double rotation, Matrix3d transform)
         {
-            Vector3d x = transform * new Vector3d(1, 0, 0);
+            Vector3d x = transform.Apply(new Vector3d(1, 0, 0));
             double angle = rotation + Math.Atan2(x.Y, x.X);
             return angle - 2 * Math.PI * Math.Floor(angle / (2 * Math.PI));
         }
@@ -87,25 +87,25 @@ namespace Autodesk.AutoCAD.DatabaseServices
             EndPoint = endPoint;
         }
 
-        public Point3d StartPoint { get; set; }
-        public Point3d EndPoint { get; set; }
+        internal Point3d StartPoint { get; set; }
+        internal Point3d EndPoint { get; set; }
 
         double Length { get { return StartPoint.DistanceTo(EndPoint); } }
-        Vector3d Direction { get { return (EndPoint - StartPoint) * (1.0 / Length); } }
+        Vector3d Direction { get { return StartPoint.GetVectorTo(EndPoint).MultiplyBy(1.0 / Length); } }
 
         public override double EndParam { get { return Length; } }
 
         public override Point3d GetClosestPointTo(Point3d point, bool extend)
         {
-            double distance = (point - StartPoint).DotProduct(Direction);
+            double distance = StartPoint.GetVectorTo(point).DotProduct(Direction);
             if (!extend)
                 distance = Math.Max(0, Math.Min(Length, distance));
-            return StartPoint + Direction * distance;
+            return StartPoint + Direction.MultiplyBy(distance);
         }
 
         public override double GetDistAtPoint(Point3d point)
         {
-            double distance = (point - StartPoint).DotProduct(Direction);
+            double distance = StartPoint.GetVectorTo(point).DotProduct(Direction);
             if (GetClosestPointTo(point, false).DistanceTo(point) > Tolerance.Global.EqualPoint)
                 throw new Runtime.Exception("Der Punkt " + point + " liegt nicht auf der Linie.");
             return distance;
@@ -115,7 +115,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             if (distance < -Tolerance.Global.EqualPoint || distance > Length + Tolerance.Global.EqualPoint)
                 throw new Runtime.Exception("Der Abstand " + Text.Of(distance) + " liegt nicht auf der Linie.");
-            return StartPoint + Direction * distance;
+            return StartPoint + Direction.MultiplyBy(distance);
         }
 
         public override double GetDistanceAtParameter(double param) { return GetDistAtPoint(GetPointAtDist(param)); }
@@ -144,15 +144,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
             Line line = entity as Line;
             if (line == null)
                 throw new NotSupportedException("Der Stand-in schneidet eine Xline nur mit einer Line.");
-            Vector3d u = UnitDir, v = line.EndPoint - line.StartPoint, w = BasePoint - line.StartPoint;
+            Vector3d u = UnitDir, v = line.StartPoint.GetVectorTo(line.EndPoint), w = line.StartPoint.GetVectorTo(BasePoint);
             double a = u.DotProduct(u), b = u.DotProduct(v), c = v.DotProduct(v), d = u.DotProduct(w), e = v.DotProduct(w);
             double denominator = a * c - b * b;
             if (denominator <= 1e-12 * a * c)
                 return;
             double s = (b * e - c * d) / denominator, t = (a * e - b * d) / denominator;
-            Point3d onLine = line.StartPoint + v * t;
+            Point3d onLine = line.StartPoint + v.MultiplyBy(t);
             double tolerance = Tolerance.Global.EqualPoint / Math.Sqrt(c);
-            if ((BasePoint + u * s).DistanceTo(onLine) <= Tolerance.Global.EqualPoint && t >= -tolerance && t <= 1 + tolerance)
+            if ((BasePoint + u.MultiplyBy(s)).DistanceTo(onLine) <= Tolerance.Global.EqualPoint && t >= -tolerance && t <= 1 + tolerance)
                 points.Add(onLine);
         }
 
@@ -168,9 +168,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
             Radius = radius;
         }
 
-        public Point3d Center { get; set; }
-        public Vector3d Normal { get; set; }
-        public double Radius { get; set; }
+        internal Point3d Center { get; }
+        internal Vector3d Normal { get; }
+        internal double Radius { get; }
 
         internal override Point3d PickPoint { get { return Center; } }
         internal override string Describe() { return "Mitte " + Center + " Radius " + Text.Of(Radius); }
@@ -180,7 +180,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         public DBPoint(Point3d position) { Position = position; }
 
-        public Point3d Position { get; set; }
+        internal Point3d Position { get; set; }
 
         public override void TransformBy(Matrix3d transform) { Position = transform * Position; }
 
@@ -204,7 +204,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public class MText : Entity
     {
-        public string Contents { get; private set; } = "";
+        internal string Contents { get; private set; } = "";
         public Point3d Location { get; set; }
         public double TextHeight { get; set; }
         public AttachmentPoint Attachment { get; set; } = AttachmentPoint.TopLeft;

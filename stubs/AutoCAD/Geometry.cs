@@ -10,8 +10,8 @@ namespace Autodesk.AutoCAD.Geometry
 {
     public struct Tolerance
     {
-        public double EqualPoint;
-        public double EqualVector;
+        internal double EqualPoint;
+        internal double EqualVector;
 
         public static Tolerance Global
         {
@@ -33,12 +33,13 @@ namespace Autodesk.AutoCAD.Geometry
 
         public void TransformBy(Matrix3d matrix) { this = matrix * this; }
 
-        public double DistanceTo(Point3d point) { return (point - this).Length; }
+        public double DistanceTo(Point3d point) { return GetVectorTo(point).Length; }
 
         public Vector3d GetAsVector() { return new Vector3d(x, y, z); }
 
         public static Point3d operator +(Point3d p, Vector3d v) { return new Point3d(p.x + v.X, p.y + v.Y, p.z + v.Z); }
-        public static Vector3d operator -(Point3d a, Point3d b) { return new Vector3d(a.x - b.x, a.y - b.y, a.z - b.z); }
+
+        internal Vector3d GetVectorTo(Point3d point) { return new Vector3d(point.x - x, point.y - y, point.z - z); }
 
         public override string ToString() { return Text.Of(x, y, z); }
     }
@@ -52,9 +53,9 @@ namespace Autodesk.AutoCAD.Geometry
         public double X { get { return x; } }
         public double Y { get { return y; } }
         public double Z { get { return z; } }
-        public double Length { get { return Math.Sqrt(x * x + y * y + z * z); } }
+        internal double Length { get { return Math.Sqrt(x * x + y * y + z * z); } }
 
-        public double DotProduct(Vector3d v) { return x * v.x + y * v.y + z * v.z; }
+        internal double DotProduct(Vector3d v) { return x * v.x + y * v.y + z * v.z; }
 
         public Vector3d CrossProduct(Vector3d v)
         {
@@ -66,7 +67,7 @@ namespace Autodesk.AutoCAD.Geometry
         {
             double length = Length;
             if (length > tolerance.EqualVector)
-                this = this * (1.0 / length);
+                this = MultiplyBy(1.0 / length);
         }
 
         /// <summary>The arbitrary-axis rule: Z cross this vector, or Y cross it where it lies near Z.</summary>
@@ -82,12 +83,11 @@ namespace Autodesk.AutoCAD.Geometry
         }
 
         /// <summary>Rotates and scales the vector; a vector is not moved.</summary>
-        public void TransformBy(Matrix3d matrix) { this = matrix * this; }
+        public void TransformBy(Matrix3d matrix) { this = matrix.Apply(this); }
 
-        public static Vector3d operator *(Vector3d v, double factor) { return new Vector3d(v.x * factor, v.y * factor, v.z * factor); }
-        public static Vector3d operator +(Vector3d a, Vector3d b) { return new Vector3d(a.x + b.x, a.y + b.y, a.z + b.z); }
+        internal Vector3d MultiplyBy(double factor) { return new Vector3d(x * factor, y * factor, z * factor); }
 
-        public static bool operator ==(Vector3d a, Vector3d b) { return (a + b * -1).Length <= Tolerance.Global.EqualVector; }
+        public static bool operator ==(Vector3d a, Vector3d b) { return new Vector3d(a.x - b.x, a.y - b.y, a.z - b.z).Length <= Tolerance.Global.EqualVector; }
         public static bool operator !=(Vector3d a, Vector3d b) { return !(a == b); }
         public override bool Equals(object obj) { return obj is Vector3d && this == (Vector3d)obj; }
         public override int GetHashCode() { return 0; }
@@ -97,7 +97,7 @@ namespace Autodesk.AutoCAD.Geometry
 
     public struct CoordinateSystem3d
     {
-        public CoordinateSystem3d(Point3d origin, Vector3d xAxis, Vector3d yAxis, Vector3d zAxis)
+        internal CoordinateSystem3d(Point3d origin, Vector3d xAxis, Vector3d yAxis, Vector3d zAxis)
         {
             Origin = origin; Xaxis = xAxis; Yaxis = yAxis; Zaxis = zAxis;
         }
@@ -148,7 +148,7 @@ namespace Autodesk.AutoCAD.Geometry
 
         public void SetToScaling(double scale, Point3d center)
         {
-            Vector3d shift = center.GetAsVector() * (1 - scale);
+            Vector3d shift = center.GetAsVector().MultiplyBy(1 - scale);
             this = FromColumns(new Vector3d(scale, 0, 0), new Vector3d(0, scale, 0), new Vector3d(0, 0, scale), new Point3d() + shift);
         }
 
@@ -177,7 +177,7 @@ namespace Autodesk.AutoCAD.Geometry
         {
             Matrix3d from = FromColumns(fromXAxis, fromYAxis, fromZAxis, fromOrigin);
             from.Invert();
-            this = FromColumns(toXAxis, toYAxis, toZAxis, toOrigin) * from;
+            this = FromColumns(toXAxis, toYAxis, toZAxis, toOrigin).Apply(from);
         }
 
         public void Invert()
@@ -203,17 +203,16 @@ namespace Autodesk.AutoCAD.Geometry
                 m.a20 * p.X + m.a21 * p.Y + m.a22 * p.Z + m.a23);
         }
 
-        public static Vector3d operator *(Matrix3d m, Vector3d v)
+        internal Vector3d Apply(Vector3d v)
         {
-            return new Vector3d(m.a00 * v.X + m.a01 * v.Y + m.a02 * v.Z,
-                m.a10 * v.X + m.a11 * v.Y + m.a12 * v.Z,
-                m.a20 * v.X + m.a21 * v.Y + m.a22 * v.Z);
+            return new Vector3d(a00 * v.X + a01 * v.Y + a02 * v.Z, a10 * v.X + a11 * v.Y + a12 * v.Z, a20 * v.X + a21 * v.Y + a22 * v.Z);
         }
 
-        public static Matrix3d operator *(Matrix3d a, Matrix3d b)
+        /// <summary>This matrix after the other one.</summary>
+        internal Matrix3d Apply(Matrix3d other)
         {
-            CoordinateSystem3d cs = b.CoordinateSystem3d;
-            return FromColumns(a * cs.Xaxis, a * cs.Yaxis, a * cs.Zaxis, a * cs.Origin);
+            CoordinateSystem3d cs = other.CoordinateSystem3d;
+            return FromColumns(Apply(cs.Xaxis), Apply(cs.Yaxis), Apply(cs.Zaxis), this * cs.Origin);
         }
     }
 

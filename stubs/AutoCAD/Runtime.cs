@@ -3,6 +3,9 @@
  * load the plug-in and find its commands, and the exception the drawing throws.
  */
 using System;
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("DaldaLia.Tests")]
 
 namespace Autodesk.AutoCAD.Runtime
 {
