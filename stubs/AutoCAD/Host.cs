@@ -26,6 +26,7 @@ namespace AutoCADHost
     public static class Host
     {
         static long listed;
+        static string pluginFolder;
 
         public static int Main(string[] args)
         {
@@ -105,9 +106,9 @@ namespace AutoCADHost
                     break;
                 if (echo)
                     output.WriteLine(line);
-                MethodInfo method;
                 if (line.Trim() == "" || line.IndexOf('\u001b') >= 0)
                     continue;
+                MethodInfo method;
                 if (!commands.TryGetValue(line.Trim(), out method))
                 {
                     output.Write("Unbekannter Befehl \"" + line.Trim() + "\".\n");
@@ -130,8 +131,6 @@ namespace AutoCADHost
             applications.ForEach(a => a.Terminate());
             AppDomain.CurrentDomain.AssemblyResolve -= Resolve;
         }
-
-        static string pluginFolder;
 
         /// <summary>The host's own API for the plug-in, and what lies beside the plug-in, as NETLOAD finds them.</summary>
         static Assembly Resolve(object sender, ResolveEventArgs args)
