@@ -9,6 +9,7 @@
 using System;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Interop;
 using Autodesk.AutoCAD.Interop.Common;
@@ -39,7 +40,7 @@ namespace DaldaLia.Utils
             {
                 return false;
             }
-            Editor ed = Application.Editor;
+            Editor ed = Application.DocumentManager.MdiActiveDocument.Editor;
             if (db.PaperSpaceVportId == ed.CurrentViewportObjectId)
             {
                 return true;

@@ -1,13 +1,14 @@
 /*
  * Stand-in for the CAD program's application services (Autodesk.AutoCAD.ApplicationServices): the
- * active document, its editor and the host's own command line (CommandLinePrompts), with the
- * members the plug-in calls. The command line reads one answer a line; a line holding Esc, or the
+ * active document, its editor (Autodesk.AutoCAD.EditorInput) and the host's own command line
+ * (CommandLinePrompts), with the members the plug-in calls. The command line reads one answer a line; a line holding Esc, or the
  * end of input, cancels.
  */
 using System;
 using System.Globalization;
 using System.IO;
 using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
 
 namespace Autodesk.AutoCAD.ApplicationServices
 {
@@ -17,8 +18,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         /// <summary>The ActiveX application object (Autodesk.AutoCAD.Interop.AcadApplication).</summary>
         public static object AcadApplication { get; } = new Interop.AcadApplication();
-
-        public static Editor Editor { get { return DocumentManager.MdiActiveDocument.Editor; } }
     }
 
     public class DocumentCollection
@@ -36,16 +35,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         public Database Database { get; }
         public Editor Editor { get; }
-    }
-
-    public class Editor
-    {
-        readonly Database database;
-
-        internal Editor(Database database) { this.database = database; }
-
-        /// <summary>The stand-in has no floating viewports: the current viewport is the paper-space one.</summary>
-        public ObjectId CurrentViewportObjectId { get { return database.PaperSpaceVportId; } }
     }
 
     /// <summary>The host's own prompts: they answer Cancel where the user cancels.</summary>
@@ -126,5 +115,18 @@ namespace Autodesk.AutoCAD.ApplicationServices
                 return null;
             return HostApplicationServices.WorkingDatabase.Find(number) as Entity;
         }
+    }
+}
+
+namespace Autodesk.AutoCAD.EditorInput
+{
+    public class Editor
+    {
+        readonly Database database;
+
+        internal Editor(Database database) { this.database = database; }
+
+        /// <summary>The stand-in has no floating viewports: the current viewport is the paper-space one.</summary>
+        public ObjectId CurrentViewportObjectId { get { return database.PaperSpaceVportId; } }
     }
 }
