@@ -23,7 +23,7 @@ namespace DaldaLia
         [CommandMethod("MtextTest")]
         public void AddMtextExample()
         {
-            using (Database db = HostApplicationServices.WorkingDatabase)
+            Database db = HostApplicationServices.WorkingDatabase;
             using (Transaction trans = db.TransactionManager.StartTransaction())
             {
                 BlockTableRecord modelSpace = (BlockTableRecord)trans.GetObject(GetModelSpaceId(db), OpenMode.ForWrite);
@@ -51,7 +51,7 @@ namespace DaldaLia
         //Iterator for layers example
         public void IterateLayersExample()
         {
-            using (Database db = HostApplicationServices.WorkingDatabase)
+            Database db = HostApplicationServices.WorkingDatabase;
             using (Transaction trans = db.TransactionManager.StartTransaction())
             {
                 LayerTable layerTable = (LayerTable)trans.GetObject(db.LayerTableId, OpenMode.ForRead);

@@ -4,8 +4,8 @@
  * then steps along the top edge. At each step it casts a construction line at right angles to the
  * top edge and keeps the intersection with the bottom edge nearest the top point. It then adds a
  * line between the two points, scaled about the top point, alternating long and short. The fields
- * db and tm must be set from the first pick before SetCurve runs, because SetCurve opens its
- * transaction through tm.
+ * db, tm and tr must be set from the first pick before SetCurve runs, because SetCurve opens the
+ * curves in tr, which stays open until the command ends.
  */
 using System;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -23,7 +23,7 @@ namespace DaldaLia.ExtendedCommands
 	{
 		/// <summary>
 		/// Database, transaction manager and current transaction, shared by the constructor,
-		/// SetCurve and DrawObjects; each of them reassigns tr.
+		/// SetCurve and DrawObjects; the constructor and DrawObjects assign tr.
 		/// </summary>
 		Database db;
 		TransactionManager tm;
@@ -55,6 +55,7 @@ namespace DaldaLia.ExtendedCommands
                 CommandLinePrompts.PromptResult rslt = objGetEntity.GetEntity(out ObjID, out objPickedPoint, "Oberkante zeigen");
 				db = ObjID.Database;
 				tm = db.TransactionManager;
+				tr = tm.StartTransaction();
 				CurveObj1 = SetCurve( ObjID ); 
 				if ( rslt != CommandLinePrompts.PromptResult.OK || CurveObj1 == null ) return;
 
@@ -124,8 +125,6 @@ namespace DaldaLia.ExtendedCommands
 				DBObjectCollection LinesCollection = new DBObjectCollection();
 				ObjectIdCollection LinesIDCollection = new ObjectIdCollection();
 
-				tr = tm.StartTransaction();
-
 				BlockTable bt;
 				BlockTableRecord btr;
 				bt = (BlockTable) tm.GetObject( db.BlockTableId, OpenMode.ForRead, false );
@@ -158,6 +157,7 @@ namespace DaldaLia.ExtendedCommands
 					// OnBothOperands keeps only points that lie on the bottom curve itself; with
 					// no hit the step draws nothing and IsLong is not flipped.
 					xline1.IntersectWith( CurveObj2, Intersect.OnBothOperands, IntersectPts , 0 , 0);
+					xline1.Dispose();
 
 					if ( IntersectPts.Count > 0 )
 					{
@@ -217,21 +217,23 @@ namespace DaldaLia.ExtendedCommands
 			}
 			catch(Exception)
 			{
+				Autodesk.AutoCAD.ApplicationServices.CommandLinePrompts.Message("\nFehler ist aufgetreten!");
+			}
+			finally
+			{
+				if ( tr != null ) tr.Dispose();
 			}
 		}
 		/// <summary>
-		/// Opens the object read-only in its own transaction and returns it as a Curve, or null
-		/// when it is not a curve or cannot be opened.
+		/// Opens the object read-only in tr and returns it as a Curve, or null when it is not a
+		/// curve or cannot be opened.
 		/// </summary>
 		private Curve SetCurve( ObjectId ObjID )
 		{
 			try 
 			{	
-				using ( tr = tm.StartTransaction() )
-				{
-					Entity ent=(Entity)tm.GetObject(ObjID,OpenMode.ForRead);
-					return ent as Curve;
-				}
+				Entity ent=(Entity)tm.GetObject(ObjID,OpenMode.ForRead);
+				return ent as Curve;
 			}
 			catch 
 			{ 
@@ -258,6 +260,7 @@ namespace DaldaLia.ExtendedCommands
 					tm.AddNewlyCreatedDBObject( ent, true );
 				}
 				Autodesk.AutoCAD.ApplicationServices.CommandLinePrompts.Message(string.Format("\n\rHier bin ich nach den Objekten"));
+				tr.Commit();
 			}
 		}
 

@@ -3,7 +3,8 @@
  * onto the curve without extending it. The result is the absolute difference of their lengths from
  * the curve start, printed to the drawing's linear precision. The keyword at the second prompt
  * returns to the first point, while an OK second pick ends the command after one result. SetCurve
- * fills db, tm and CurveEnt, which everything after it relies on.
+ * fills db, tm and CurveEnt, which everything after it relies on, and opens the transaction tr that
+ * keeps the curve open until the command ends.
  */
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
@@ -43,6 +44,7 @@ namespace DaldaLia.ExtendedCommands
 		public Distance()
 		{
 			Luprec = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database.Luprec;
+			CultureInfo HostCulture = Thread.CurrentThread.CurrentCulture;
 			try
 			{
 				Point3d PickedPoint;
@@ -78,7 +80,7 @@ namespace DaldaLia.ExtendedCommands
 					if (rslt != CommandLinePrompts.PromptResult.OK) return;
 					
 					// The en-US culture makes formatted numbers use a period as decimal separator;
-					// with Luprec 2, 12.3456 prints as "12.35".
+					// with Luprec 2, 12.3456 prints as "12.35". The host's culture is restored at the end.
 					Thread.CurrentThread.CurrentCulture = new CultureInfo("en-us");
 					DistFP = GetDistanceAtPoint( FirstPoint );
 					DistFPPrompt = DistFP.ToString("F"+Luprec.ToString());
@@ -104,11 +106,17 @@ namespace DaldaLia.ExtendedCommands
 			}
 			catch(Exception )
 			{			
+				Autodesk.AutoCAD.ApplicationServices.CommandLinePrompts.Message("\nFehler ist aufgetreten!");
+			}
+			finally
+			{
+				if ( tr != null ) tr.Dispose();
+				Thread.CurrentThread.CurrentCulture = HostCulture;
 			}
 					
 		}
 		/// <summary>
-		/// Returns false when the object is not a curve or cannot be opened.
+		/// Returns false when the object is not a curve or cannot be opened; tr stays open.
 		/// </summary>
 		private bool SetCurve( ObjectId ObjID )
 		{
@@ -116,18 +124,16 @@ namespace DaldaLia.ExtendedCommands
 			{	
 				db = ObjID.Database;
 				tm = db.TransactionManager;
-				using ( tr = tm.StartTransaction() )
-				{
-					Entity ent=(Entity)tm.GetObject(ObjID,OpenMode.ForRead);
+				tr = tm.StartTransaction();
+				Entity ent=(Entity)tm.GetObject(ObjID,OpenMode.ForRead);
 
-					CurveEnt = ent as Curve;
-					if ( CurveEnt == null ) 
-					{
-						tm.Dispose(); 
-						return false;
-					}
-					return true;
+				CurveEnt = ent as Curve;
+				if ( CurveEnt == null ) 
+				{
+					tm.Dispose(); 
+					return false;
 				}
+				return true;
 			}
 			catch
 			{

@@ -2,7 +2,8 @@
  * Stand-in for the CAD program's drawing database (Autodesk.AutoCAD.DatabaseServices): object
  * numbers, tables, block table records and transactions, with the members the plug-in calls.
  * Each object gets the next number when it becomes part of the drawing. Transactions, Close and
- * Dispose keep nothing apart (no undo): an object is in the drawing once it is appended.
+ * Dispose keep nothing apart (no undo): an object is in the drawing once it is appended. An object
+ * that a transaction opened is closed when that transaction ends, and a disposed drawing is gone.
  */
 using System;
 using System.Collections;
@@ -41,7 +42,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public Database Database { get { return database ?? HostApplicationServices.WorkingDatabase; } }
 
-        public DBObject Open(OpenMode mode) { return Database.GetObject(this); }
+        public DBObject Open(OpenMode mode)
+        {
+            DBObject obj = Database.GetObject(this);
+            obj.closed = false;
+            return obj;
+        }
 
         public static bool operator ==(ObjectId a, ObjectId b) { return a.number == b.number; }
         public static bool operator !=(ObjectId a, ObjectId b) { return a.number != b.number; }
@@ -68,10 +74,24 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public void Close() { }
         public void Dispose() { }
 
+        /// <summary>Set when the transaction that opened the object has ended; it is open again once opened again.</summary>
+        internal bool closed;
+
+        internal void AssertReadEnabled()
+        {
+            if (closed)
+                throw new Runtime.Exception("Das Objekt " + ObjectId + " ist nicht zum Lesen geöffnet.");
+        }
+
         /// <summary>What the host's screen shows of the object after its number and type.</summary>
         internal virtual string Describe() { return ""; }
 
-        internal virtual DBObject Clone() { return (DBObject)MemberwiseClone(); }
+        internal virtual DBObject Clone()
+        {
+            DBObject copy = (DBObject)MemberwiseClone();
+            copy.closed = false;
+            return copy;
+        }
     }
 
     public static class HostApplicationServices
@@ -83,6 +103,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         readonly Dictionary<long, DBObject> objects = new Dictionary<long, DBObject>();
         long next = 1;
+        bool disposed;
 
         /// <summary>The drawing's variables as the ActiveX document reads and writes them.</summary>
         internal readonly Dictionary<string, object> Variables = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
@@ -141,6 +162,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal DBObject GetObject(ObjectId id)
         {
             DBObject obj;
+            if (disposed)
+                throw new Runtime.Exception("Die Zeichnung ist freigegeben.");
             if (!objects.TryGetValue(id.OldId, out obj))
                 throw new Runtime.Exception("Kein Objekt mit der Nummer " + id + ".");
             return obj;
@@ -168,18 +191,25 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
 
-        public void Dispose() { }
+        public void Dispose() { disposed = true; }
     }
 
     public class TransactionManager : IDisposable
     {
         readonly Database database;
+        internal readonly List<Transaction> open = new List<Transaction>();
 
         internal TransactionManager(Database database) { this.database = database; }
 
-        public Transaction StartTransaction() { return new Transaction(database); }
-        public DBObject GetObject(ObjectId id, OpenMode mode) { return database.GetObject(id); }
-        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased) { return database.GetObject(id); }
+        public Transaction StartTransaction()
+        {
+            open.Add(new Transaction(database, this));
+            return open[open.Count - 1];
+        }
+
+        /// <summary>Opens the object in the newest transaction that has not ended.</summary>
+        public DBObject GetObject(ObjectId id, OpenMode mode) { return open.Count == 0 ? database.GetObject(id) : open[open.Count - 1].GetObject(id, mode); }
+        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased) { return GetObject(id, mode); }
         public void AddNewlyCreatedDBObject(DBObject obj, bool add) { }
         public void Dispose() { }
     }
@@ -187,13 +217,32 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class Transaction : IDisposable
     {
         readonly Database database;
+        readonly TransactionManager manager;
+        readonly List<DBObject> opened = new List<DBObject>();
 
-        internal Transaction(Database database) { this.database = database; }
+        internal Transaction(Database database, TransactionManager manager)
+        {
+            this.database = database;
+            this.manager = manager;
+        }
 
-        public DBObject GetObject(ObjectId id, OpenMode mode) { return database.GetObject(id); }
-        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased) { return database.GetObject(id); }
+        public DBObject GetObject(ObjectId id, OpenMode mode)
+        {
+            DBObject obj = database.GetObject(id);
+            obj.closed = false;
+            opened.Add(obj);
+            return obj;
+        }
+
+        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased) { return GetObject(id, mode); }
         public void Commit() { }
-        public void Dispose() { }
+
+        /// <summary>Ends the transaction, closing what it opened.</summary>
+        public void Dispose()
+        {
+            opened.ForEach(obj => obj.closed = true);
+            manager.open.Remove(this);
+        }
     }
 
     public class SymbolTableRecord : DBObject

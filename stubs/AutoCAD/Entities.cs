@@ -1,9 +1,9 @@
 /*
  * Stand-in for the CAD program's entities (Autodesk.AutoCAD.DatabaseServices), with the members
  * the plug-in calls. Line is the one curve whose geometry is computed: its parameter is the
- * distance from its start. An Xline meets a Line where it crosses the segment. TransformBy moves
- * a Line's ends, and the position of a point, block reference or attribute, turning its rotation
- * by the angle the matrix gives the X axis.
+ * distance from its start, and it is read only while open. An Xline meets a Line where it crosses
+ * the segment. TransformBy moves a Line's ends, and the position of a point, block reference or
+ * attribute, turning its rotation by the angle the matrix gives the X axis.
  */
 using System;
 using System.Collections;
@@ -90,7 +90,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal Point3d StartPoint { get; set; }
         internal Point3d EndPoint { get; set; }
 
-        double Length { get { return StartPoint.DistanceTo(EndPoint); } }
+        /// <summary>Each geometry member reads it, so a closed Line refuses them.</summary>
+        double Length
+        {
+            get
+            {
+                AssertReadEnabled();
+                return StartPoint.DistanceTo(EndPoint);
+            }
+        }
         Vector3d Direction { get { return StartPoint.GetVectorTo(EndPoint).MultiplyBy(1.0 / Length); } }
 
         public override double EndParam { get { return Length; } }
