@@ -222,6 +222,8 @@ namespace DaldaLia.ApplicationServices
                         this.fPromptResult = PromptResult.KeyWord;
 
                 }
+
+            this.fUtilsIsGetKeyword = false;
         }
 
         private void KeyWordMatch()

@@ -1,4 +1,8 @@
+using System.IO;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.Geometry;
 using Xunit;
+using InputPrompts = DaldaLia.ApplicationServices.CommandLinePrompts;
 
 namespace DaldaLia.Tests
 {
@@ -49,6 +53,21 @@ namespace DaldaLia.Tests
             Assert.Contains("Ihre eingabe war: hallo\n", output);
             Assert.Contains("Your answer was: No!", output);
             Assert.Contains("Your answer was: vielleicht!", output);
+        }
+
+        [Fact]
+        public void AKeywordTypedAfterGetKeywordIsMatchedAnew()
+        {
+            Cad.Open(null);
+            CommandLine.In = new StringReader("ja\nnein\n");
+            CommandLine.Out = new StringWriter();
+            InputPrompts prompts = new InputPrompts { KeyWordList = "Ja Nein", UseKeyWordList = true };
+            prompts.InitializeUserInput();
+            string keyword = "";
+            prompts.GetKeyword("Zeigen", ref keyword);
+            Point3d point;
+            Assert.Equal(InputPrompts.PromptResult.KeyWord, prompts.GetPoint("Punkt", out point));
+            Assert.Equal("Nein", prompts.KeyWord);
         }
 
         [Fact]
