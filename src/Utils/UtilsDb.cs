@@ -152,7 +152,7 @@ namespace DaldaLia.Utils
             Matrix3d mat = new Matrix3d();
             if (zAxis == UtilsGe.kZAxis)
             {
-                mat.SetToIdentity();
+                mat.SetToTranslation(origin.GetAsVector());
                 return mat;
             }
             Vector3d xAxis;
@@ -231,7 +231,8 @@ namespace DaldaLia.Utils
             }
         }
         /// <summary>
-        /// Deep-clones the objects in entsToClone into the block ownerBlockId.
+        /// Deep-clones the objects in entsToClone into the block ownerBlockId and transforms each
+        /// clone by xformMat.
         /// </summary>
         public static void CloneAndXformObjects(
             Database db,
@@ -239,7 +240,17 @@ namespace DaldaLia.Utils
             ObjectId ownerBlockId,
             Matrix3d xformMat)
         {
-            db.DeepCloneObjects(entsToClone, ownerBlockId, false);
+            IdMapping idMap = new IdMapping();
+            db.DeepCloneObjects(entsToClone, ownerBlockId, idMap, false);
+            foreach (IdPair pair in idMap)
+            {
+                if (pair.IsPrimary)
+                {
+                    Entity ent = (Entity)pair.Value.Open(OpenMode.ForWrite);
+                    ent.TransformBy(xformMat);
+                    ent.Close();
+                }
+            }
         }	
 				
         /// <summary>

@@ -176,22 +176,43 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return obj;
         }
 
-        /// <summary>Copies each object, with the attributes of a block reference, into the owner block.</summary>
-        public void DeepCloneObjects(ObjectIdCollection ids, ObjectId ownerId, bool deferXlation)
+        /// <summary>
+        /// Copies each object, with the attributes of a block reference, into the owner block; the
+        /// mapping pairs each source with its copy, the objects asked for as primary.
+        /// </summary>
+        public void DeepCloneObjects(ObjectIdCollection ids, ObjectId ownerId, IdMapping mapping, bool deferXlation)
         {
             BlockTableRecord owner = (BlockTableRecord)GetObject(ownerId);
             foreach (ObjectId id in ids)
             {
                 Entity source = (Entity)GetObject(id);
                 Entity copy = (Entity)source.Clone();
-                owner.AppendEntity(copy);
+                mapping.Add(new IdPair(id, owner.AppendEntity(copy), true));
                 if (source is BlockReference)
                     foreach (ObjectId attributeId in (BlockReference)source)
-                        ((BlockReference)copy).AppendAttribute((AttributeReference)GetObject(attributeId).Clone());
+                        mapping.Add(new IdPair(attributeId, ((BlockReference)copy).AppendAttribute((AttributeReference)GetObject(attributeId).Clone()), false));
             }
         }
 
         public void Dispose() { disposed = true; }
+    }
+
+    public class IdMapping : List<IdPair>
+    {
+    }
+
+    public struct IdPair
+    {
+        internal IdPair(ObjectId key, ObjectId value, bool isPrimary)
+        {
+            Key = key;
+            Value = value;
+            IsPrimary = isPrimary;
+        }
+
+        public ObjectId Key { get; }
+        public ObjectId Value { get; }
+        public bool IsPrimary { get; }
     }
 
     public class TransactionManager : IDisposable

@@ -24,7 +24,8 @@ namespace DaldaLia.Tests
             CoordinateSystem3d flipped = UtilsDb.GetEcsToWcsMatrix(new Point3d(1, 2, 3), new Vector3d(0, 0, -1)).CoordinateSystem3d;
             Assert.Equal("(-1,0,0) (0,1,0) (1,2,3)", flipped.Xaxis + " " + flipped.Yaxis + " " + flipped.Origin);
             Assert.Equal("(0,1,0)", UtilsDb.GetEcsXAxis(new Vector3d(1, 0, 0)).ToString());
-            Assert.Equal("(1,0,0)", UtilsDb.GetEcsToWcsMatrix(new Point3d(1, 2, 3), UtilsGe.kZAxis).CoordinateSystem3d.Xaxis.ToString());
+            CoordinateSystem3d world = UtilsDb.GetEcsToWcsMatrix(new Point3d(1, 2, 3), UtilsGe.kZAxis).CoordinateSystem3d;
+            Assert.Equal("(1,0,0) (1,2,3)", world.Xaxis + " " + world.Origin);
         }
 
         [Fact]
@@ -86,13 +87,15 @@ namespace DaldaLia.Tests
         }
 
         [Fact]
-        public void CloneAndXformObjectsCopiesIntoTheOwnerBlock()
+        public void CloneAndXformObjectsCopiesIntoTheOwnerBlockAndTransforms()
         {
             Cad.Open(Cad.TwoLines);
             ObjectId paperSpace = Cad.Block(BlockTableRecord.PaperSpace).ObjectId;
-            UtilsDb.CloneAndXformObjects(Cad.Db, new ObjectIdCollection { Cad.Model<Line>()[1].ObjectId }, paperSpace, new Matrix3d());
+            Matrix3d shift = new Matrix3d();
+            shift.SetToTranslation(new Vector3d(0, 1, 0));
+            UtilsDb.CloneAndXformObjects(Cad.Db, new ObjectIdCollection { Cad.Model<Line>()[1].ObjectId }, paperSpace, shift);
             Line copy = (Line)System.Linq.Enumerable.Last(Cad.Block(BlockTableRecord.PaperSpace)).Open(OpenMode.ForRead);
-            Assert.Equal("(0,-4,0) (10,-4,0) " + paperSpace, copy.StartPoint + " " + copy.EndPoint + " " + copy.OwnerId);
+            Assert.Equal("(0,-3,0) (10,-3,0) " + paperSpace, copy.StartPoint + " " + copy.EndPoint + " " + copy.OwnerId);
         }
 
         [Fact]
