@@ -20,8 +20,8 @@ namespace DaldaLia.ApplicationServices
             NoZero = 2,
             NoNeg = 4,
             NoLim = 8,
-            Dash = 50,
-            Only2d = 100,
+            Dash = 32,
+            Only2d = 64,
             AllowAll = 256 + 32 + 8,
         }
 

@@ -183,7 +183,11 @@ namespace DaldaLia.ExtendedCommands
                                     Point3d p_blockReference;
                                     ObjectId BlockReferenceId;
 
-                                    clGetEntity_blockReference.GetEntity(out BlockReferenceId, out p_blockReference, string.Format("\rReferenzblock zeigen"));
+                                    if (clGetEntity_blockReference.GetEntity(out BlockReferenceId, out p_blockReference, string.Format("\rReferenzblock zeigen")) != CommandLinePrompts.PromptResult.OK)
+                                    {
+                                        CurveObj.Close();
+                                        return;
+                                    }
                                     DBObject dbo_blockReference = tr.GetObject(BlockReferenceId, OpenMode.ForRead);
                                     BlockReference blockReference = dbo_blockReference as BlockReference;
                                     if (blockReference != null)

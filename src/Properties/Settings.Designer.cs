@@ -27,6 +27,8 @@ namespace DaldaLia.Properties
 							System.Threading.Monitor.Exit(m_SyncObject);
 						}
 					}
+					else
+						System.Threading.Monitor.Exit(m_SyncObject);
 				}
 				return m_Value;
 			}

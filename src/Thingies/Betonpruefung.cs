@@ -308,6 +308,7 @@ namespace DaldaLia.Thingies
 			}
 			catch
 			{
+				CommandLinePrompts.Message("Fehler ist aufgetreten!");
 			}
 			finally
 			{
