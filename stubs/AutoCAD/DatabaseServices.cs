@@ -86,12 +86,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// <summary>What the host's screen shows of the object after its number and type.</summary>
         internal virtual string Describe() { return ""; }
 
-        internal virtual DBObject Clone()
-        {
-            DBObject copy = (DBObject)MemberwiseClone();
-            copy.closed = false;
-            return copy;
-        }
+        internal virtual DBObject Clone() { return (DBObject)MemberwiseClone(); }
     }
 
     public static class HostApplicationServices
@@ -178,7 +173,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         /// <summary>
         /// Copies each object, with the attributes of a block reference, into the owner block; the
-        /// mapping pairs each source with its copy, the objects asked for as primary.
+        /// mapping lists each copy, those of the objects asked for as primary.
         /// </summary>
         public void DeepCloneObjects(ObjectIdCollection ids, ObjectId ownerId, IdMapping mapping, bool deferXlation)
         {
@@ -187,10 +182,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 Entity source = (Entity)GetObject(id);
                 Entity copy = (Entity)source.Clone();
-                mapping.Add(new IdPair(id, owner.AppendEntity(copy), true));
+                mapping.Add(new IdPair(owner.AppendEntity(copy), true));
                 if (source is BlockReference)
                     foreach (ObjectId attributeId in (BlockReference)source)
-                        mapping.Add(new IdPair(attributeId, ((BlockReference)copy).AppendAttribute((AttributeReference)GetObject(attributeId).Clone()), false));
+                        mapping.Add(new IdPair(((BlockReference)copy).AppendAttribute((AttributeReference)GetObject(attributeId).Clone()), false));
             }
         }
 
@@ -203,14 +198,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public struct IdPair
     {
-        internal IdPair(ObjectId key, ObjectId value, bool isPrimary)
+        internal IdPair(ObjectId value, bool isPrimary)
         {
-            Key = key;
             Value = value;
             IsPrimary = isPrimary;
         }
 
-        public ObjectId Key { get; }
         public ObjectId Value { get; }
         public bool IsPrimary { get; }
     }
