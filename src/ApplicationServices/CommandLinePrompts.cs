@@ -37,7 +37,7 @@ namespace DaldaLia.ApplicationServices
 
         #region private data
         private AcadInterml.AcadUtility utils =
-          ((AcadInterml.IAcadDocument)((AcadInterml.AcadApplication)Autodesk.AutoCAD.ApplicationServices.Application.AcadApplication).ActiveDocument).Utility;
+          ((AcadInterml.AcadApplication)Autodesk.AutoCAD.ApplicationServices.Application.AcadApplication).ActiveDocument.Utility;
 
         private bool fUseKeyWordList = false;
         private bool fUseKeyWordDef = false;
@@ -314,7 +314,7 @@ namespace DaldaLia.ApplicationServices
                     return this.fPromptResult;
                 }
 
-                this.fPromptResult = 0;
+                this.fPromptResult = PromptResult.Cancelled;
             }
 
             return this.fPromptResult;
@@ -511,7 +511,7 @@ namespace DaldaLia.ApplicationServices
         {
             try
             {
-                Value = (int)this.utils.GetInteger(Prompt + this.fPromptString + fPromptSuffix);
+                Value = this.utils.GetInteger(Prompt + this.fPromptString + fPromptSuffix);
                 this.fPromptResult = PromptResult.OK;
             }
             catch (System.Runtime.InteropServices.COMException e)
@@ -547,7 +547,7 @@ namespace DaldaLia.ApplicationServices
         {
             try
             {
-                Value = (double)this.utils.GetReal(Prompt + this.fPromptString + this.fPromptSuffix);
+                Value = this.utils.GetReal(Prompt + this.fPromptString + this.fPromptSuffix);
                 this.fPromptResult = PromptResult.OK;
             }
             catch (System.Runtime.InteropServices.COMException e)

@@ -19,12 +19,7 @@ namespace Autodesk.AutoCAD.Interop
         public AcadDocument ActiveDocument { get { return new AcadDocument(Application.DocumentManager.MdiActiveDocument); } }
     }
 
-    public interface IAcadDocument
-    {
-        AcadUtility Utility { get; }
-    }
-
-    public class AcadDocument : IAcadDocument
+    public class AcadDocument
     {
         readonly Document document;
 
