@@ -307,18 +307,18 @@ namespace DaldaLia.ExtendedCommands
                                     case CommandLinePrompts.PromptResult.KeyWord:
                                         {
 
-                                            double startParam = CurveObj.GetDistAtPoint(stPt);
-                                            double endParam = CurveObj.GetDistAtPoint(endPt);
+                                            double startDist = CurveObj.GetDistAtPoint(stPt);
+                                            double endDist = CurveObj.GetDistAtPoint(endPt);
                                             double endLength = CurveObj.GetDistanceAtParameter(CurveObj.EndParam);
-                                            double curveLength = startParam;
+                                            double curveLength = startDist;
 
                                             int factor;
-                                            if (startParam < endParam)
+                                            if (startDist < endDist)
                                             {
                                                 factor = 1;
                                                 curveLength = endLength - curveLength;
                                             }
-                                            else if (startParam > endParam)
+                                            else if (startDist > endDist)
                                             {
                                                 factor = -1;
                                             }
@@ -327,12 +327,12 @@ namespace DaldaLia.ExtendedCommands
                                                 return;
                                             }
 
-                                            double Test = Math.Abs(Math.Floor(curveLength / length));
+                                            double countMax = Math.Abs(Math.Floor(curveLength / length));
 
-                                            if ((count == 0) || (count > Test))
-                                                count = Test;
+                                            if ((count == 0) || (count > countMax))
+                                                count = countMax;
                                             CommandLinePrompts.Message(
-                                                string.Format("\nCountMax = {0}\nCountLength = {1}\n", Test, curveLength));
+                                                string.Format("\nCountMax = {0}\nCountLength = {1}\n", countMax, curveLength));
 
 
         
@@ -340,7 +340,7 @@ namespace DaldaLia.ExtendedCommands
                                             Tolerance tol = new Tolerance();
                                             Matrix3d matrix = new Matrix3d();
                                            
-                                            double d = startParam;
+                                            double d = startDist;
                                             
 
                                             BlockTableRecord btr = (BlockTableRecord)tr.GetObject(CurveObj.OwnerId, OpenMode.ForWrite, false);
@@ -355,22 +355,22 @@ namespace DaldaLia.ExtendedCommands
 
                                                     if (RotateBlock)
                                                     {
-                                                        Vector3d y_scaled = CurveObj.GetFirstDerivative(pos);
-                                                        Vector3d yy = CurveObj.GetSecondDerivative(pos);
+                                                        Vector3d xAxis = CurveObj.GetFirstDerivative(pos);
+                                                        Vector3d yAxis = CurveObj.GetSecondDerivative(pos);
 
-                                                        y_scaled.Normalize(tol);
+                                                        xAxis.Normalize(tol);
 
-                                                        yy = y_scaled.GetPerpendicularVector();
-                                                        Vector3d xx = y_scaled.CrossProduct(yy);
+                                                        yAxis = xAxis.GetPerpendicularVector();
+                                                        Vector3d zAxis = xAxis.CrossProduct(yAxis);
 
                                                         CommandLinePrompts.Message(string.Format("\nAchse X = {0}\nAchse Y = {1}\nAchse Z = {2}\n",
-                                                            y_scaled.ToString(), yy.ToString(), xx.ToString()));
+                                                            xAxis.ToString(), yAxis.ToString(), zAxis.ToString()));
 
 
                                                         matrix.SetToAlignCoordinateSystem(pos,
                                                             UtilsGe.kXAxis, UtilsGe.kYAxis, UtilsGe.kZAxis,
                                                             pos,
-                                                            y_scaled, yy, xx);
+                                                            xAxis, yAxis, zAxis);
 
                            
                                                     }
