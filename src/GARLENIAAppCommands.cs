@@ -305,7 +305,7 @@ namespace DaldaLia
             }
         }
 
-        private static void DrawALine2(Point3d Punkt1, Point3d Punkt2, Point3d Punkt3)
+        private static void DrawALineWithPerpendicular(Point3d Punkt1, Point3d Punkt2, Point3d Punkt3)
         {
             Autodesk.AutoCAD.DatabaseServices.Database database = AcApp.DocumentManager.MdiActiveDocument.Database;
             Autodesk.AutoCAD.DatabaseServices.TransactionManager transactionManager = database.TransactionManager;
@@ -348,7 +348,7 @@ namespace DaldaLia
                 Autodesk.AutoCAD.DatabaseServices.BlockTableRecord record = (Autodesk.AutoCAD.DatabaseServices.BlockTableRecord)transactionManager.GetObject(table[Autodesk.AutoCAD.DatabaseServices.BlockTableRecord.ModelSpace], OpenMode.ForWrite, false);
                 table.Close();
 
-                Autodesk.AutoCAD.DatabaseServices.BlockReference BR = new Autodesk.AutoCAD.DatabaseServices.BlockReference(new Point3d(0, 0, 0), BlockID);
+                Autodesk.AutoCAD.DatabaseServices.BlockReference BR = new Autodesk.AutoCAD.DatabaseServices.BlockReference(UtilsGe.kOrigin, BlockID);
                 BR.Rotation = 1.0;
                 BR.TransformBy(UtilsDb.GetUcsMatrix(database));
 
@@ -377,8 +377,7 @@ namespace DaldaLia
                                     ar.SetPropertiesFrom(ad);
                                     ar.Visible = ad.Visible;
                                     ar.Tag = ad.Tag;
-                                    Point3d Pos = ad.Position;
-                                    ar.Position = Pos;
+                                    ar.Position = ad.Position;
 
                                     Matrix3d mx = new Matrix3d();
                                     mx.SetToRotation(BR.Rotation, UtilsDb.GetUcsZAxis(database), AttribRecord.Origin);
@@ -454,7 +453,6 @@ namespace DaldaLia
                     bl.ShowDialog();
                     if (bl.DialogResult == DialogResult.OK)
                     {
-                        ObjectId BlockID = bl.BlockID;
                         CommandLinePrompts.Message("\nSie haben sich für " + bl.DialogResult.ToString() + " entschieden!");
                         CommandLinePrompts.Message(string.Format("\n\rDer Blockname ist: {0} - {1}", bl.BlockName, bl.BlockID.ToString()));
                         DrawABlockRef(bl.BlockID);

@@ -6,6 +6,7 @@ using Autodesk.AutoCAD.ApplicationServices;
 
 
 using DaldaLia.ApplicationServices;
+using DaldaLia.Utils;
 
 namespace DaldaLia
 {
@@ -29,7 +30,7 @@ namespace DaldaLia
                 BlockTableRecord modelSpace = (BlockTableRecord)trans.GetObject(GetModelSpaceId(db), OpenMode.ForWrite);
                 MText mtext = new MText();
                 mtext.SetContents(mtextString);
-                mtext.Location = new Point3d(0, 0, 0);
+                mtext.Location = UtilsGe.kOrigin;
                 modelSpace.AppendEntity(mtext);
                 db.TransactionManager.AddNewlyCreatedDBObject(mtext, true);
                 trans.Commit();
