@@ -69,16 +69,16 @@ namespace DaldaLia.Thingies
 					return;
 				}
 
-				CommandLinePrompts GetKeyWordResult = new CommandLinePrompts();
-				GetKeyWordResult.KeyWordList					 = "Horrizontal Oben Unten Ben Nten";
-				GetKeyWordResult.UseKeyWordList				 = true;
-				GetKeyWordResult.DoPromptKeyWord			 = false;
-				GetKeyWordResult.KeyWordDefault				 = "Horrizontal";
-				GetKeyWordResult.UseKeyWordDefault		 = true;
-				GetKeyWordResult.DoPromptKeyWordDefault = true;
-				GetKeyWordResult.InitializeUserInput();
+				CommandLinePrompts PromptKeyWordInput = new CommandLinePrompts();
+				PromptKeyWordInput.KeyWordList					 = "Horrizontal Oben Unten Ben Nten";
+				PromptKeyWordInput.UseKeyWordList				 = true;
+				PromptKeyWordInput.DoPromptKeyWord			 = false;
+				PromptKeyWordInput.KeyWordDefault				 = "Horrizontal";
+				PromptKeyWordInput.UseKeyWordDefault		 = true;
+				PromptKeyWordInput.DoPromptKeyWordDefault = true;
+				PromptKeyWordInput.InitializeUserInput();
 				string tmpString = "";
-				CommandLinePrompts.PromptResult PR = GetKeyWordResult.GetKeyword("\rSchlagrichtung, nach [Horrizontal/Oben/Unten/schräg oBen/schräg uNten]",ref tmpString);
+				CommandLinePrompts.PromptResult PR = PromptKeyWordInput.GetKeyword("\rSchlagrichtung, nach [Horrizontal/Oben/Unten/schräg oBen/schräg uNten]",ref tmpString);
 				if (PR != CommandLinePrompts.PromptResult.KeyWord)
 					return;
 
@@ -241,7 +241,7 @@ namespace DaldaLia.Thingies
 				acBlkTbl.Close();
 
 				// Circle
-				Circle acCir = new Circle(InsertPoint, new Vector3d(0.0, 0.0, 1.0), Radius);
+				Circle acCir = new Circle(InsertPoint, UtilsGe.kZAxis, Radius);
 				acBlkTblRec.AppendEntity(acCir);
 				acTransMan.AddNewlyCreatedDBObject(acCir, true);
 
@@ -261,15 +261,15 @@ namespace DaldaLia.Thingies
 
 				// Text
 				MText acMText = new MText();
-				acMText.SetContents(Betonguete.ToString() + Streuung.ToString());
+				acMText.SetContents(Betonguete + Streuung);
 
-				double intX = TextPoint.X-InsertPoint.X;
-				double intY = TextPoint.Y-InsertPoint.Y;
+				double deltaX = TextPoint.X-InsertPoint.X;
+				double deltaY = TextPoint.Y-InsertPoint.Y;
 
-				if (System.Math.Abs(intX) > System.Math.Abs(intY))
+				if (System.Math.Abs(deltaX) > System.Math.Abs(deltaY))
 				{
-					Kote.Set(InsertPoint.X + 1.5 * System.Math.Sign(intX), InsertPoint.Y, InsertPoint.Z);
-					switch (System.Math.Sign(intX))
+					Kote.Set(InsertPoint.X + 1.5 * System.Math.Sign(deltaX), InsertPoint.Y, InsertPoint.Z);
+					switch (System.Math.Sign(deltaX))
 					{
 						case 1 :
 							acMText.Attachment = AttachmentPoint.MiddleLeft;
@@ -281,8 +281,8 @@ namespace DaldaLia.Thingies
 				}
 				else
 				{
-					Kote.Set(InsertPoint.X, InsertPoint.Y + 1.5 * System.Math.Sign(intY), InsertPoint.Z);
-					switch (System.Math.Sign(intY))
+					Kote.Set(InsertPoint.X, InsertPoint.Y + 1.5 * System.Math.Sign(deltaY), InsertPoint.Z);
+					switch (System.Math.Sign(deltaY))
 					{
 						case 1 :
 							acMText.Attachment = AttachmentPoint.BottomCenter;
