@@ -144,9 +144,9 @@ namespace DaldaLia.ExtendedCommands
 		/// Projects the point onto the curve without extension and returns the length along the
 		/// curve from its start to that projection.
 		/// </summary>
-		private double GetDistanceAtPoint(Point3d FirstPoint)
+		private double GetDistanceAtPoint(Point3d PickedPoint)
 		{
-			Point3d AnchorPoint = CurveEnt.GetClosestPointTo(FirstPoint,false);
+			Point3d AnchorPoint = CurveEnt.GetClosestPointTo(PickedPoint,false);
 			return CurveEnt.GetDistAtPoint( AnchorPoint );
 		}
 	}

@@ -26,8 +26,7 @@ namespace DaldaLia.Utils
 		}
         public static Database GetCurDwg()
         {
-            Database curDb = Application.DocumentManager.MdiActiveDocument.Database;
-            return curDb;
+            return Application.DocumentManager.MdiActiveDocument.Database;
         }
         /// <summary>
         /// With TileMode on, model space is active and the result is false. Otherwise paper space

@@ -31,14 +31,13 @@ namespace DaldaLia.Utils.Block.BlockList {
         /// </summary>
         public ObjectId BlockID {
             get {
-                ObjectId BlockID = new ObjectId();
                 foreach (BlockNameID BlkNameAndID in BlockNameAndID) {
                     // The comparison is exact and case-sensitive, so a name typed with different
                     // casing from the stored one gives the empty ObjectId.
                     if (BlkNameAndID.BlockName == cmbBlockName.Text)
-                        return BlockID = BlkNameAndID.BlockID;
+                        return BlkNameAndID.BlockID;
                 }
-                return BlockID;
+                return new ObjectId();
             }
         }
 
@@ -46,13 +45,13 @@ namespace DaldaLia.Utils.Block.BlockList {
             var db = Autodesk.AutoCAD.DatabaseServices.HostApplicationServices.WorkingDatabase;
             using (var blockTrans = db.TransactionManager.StartTransaction()) {
                 using (var blockTable = (BlockTable)blockTrans.GetObject(db.BlockTableId, OpenMode.ForRead, false)) {
-                    foreach (var layoutId in blockTable) {
-                        using (var btr = (BlockTableRecord)blockTrans.GetObject(layoutId, OpenMode.ForRead, false)) {
+                    foreach (var btrId in blockTable) {
+                        using (var btr = (BlockTableRecord)blockTrans.GetObject(btrId, OpenMode.ForRead, false)) {
                             // Layout blocks (model and paper space) and anonymous blocks are
                             // skipped, so only user-named definitions appear.
                             if (!btr.IsLayout && !btr.IsAnonymous) {
                                 cmbBlockName.Items.Add(btr.Name);
-                                BlockNameAndID.Add(new BlockNameID(btr.Name, layoutId));
+                                BlockNameAndID.Add(new BlockNameID(btr.Name, btrId));
                             }
                             btr.Close();
                         }
